@@ -28,7 +28,7 @@ public class NixLevelMapCloudV2 : MonoBehaviour {
         }
         else if (y > 1)
         {
-            y -= y * NixLevelSelectorManagerV2.Instance.scrollRect.elasticity;
+            y = 1 + (y - 1) * NixLevelSelectorManagerV2.Instance.scrollRect.elasticity;
         }
         // The cloud's own height times -y gives its offset, e.g. height 200 and y 0.5 sets y to
         // -100.

@@ -274,6 +274,7 @@ public class NixLevelMapOptimizerV2 : MonoBehaviour
 
         // The starting value of -10 means no button is marked current when nothing is unlocked.
         int max = -10;
+        levelUnlockedCounter = 0;
         for (int i = 0; i < levels.Count; i++)
         {
             int levelIdx = levelIdxStart + levelUnlockedCounter;
@@ -369,9 +370,9 @@ public class NixLevelMapOptimizerV2 : MonoBehaviour
         float intDistance = 1.0f / (backColors.Length - 1);
         float t = scrollRect.verticalNormalizedPosition % intDistance / intDistance;
 
-        // Overscroll above the top holds the final colour instead of letting the modulo wrap
+        // The top and overscroll above it hold the final colour instead of letting the modulo wrap
         // around.
-        if (scrollRect.verticalNormalizedPosition > 1)
+        if (scrollRect.verticalNormalizedPosition >= 1)
             t = 1;
 
         for (int i = 0; i < mapItems.Count; i++)
@@ -389,7 +390,7 @@ public class NixLevelMapOptimizerV2 : MonoBehaviour
         float intDistance = 1.0f / (cloudColors.Length - 1);
         float t = scrollRect.verticalNormalizedPosition % intDistance / intDistance;
 
-        if (scrollRect.verticalNormalizedPosition > 1)
+        if (scrollRect.verticalNormalizedPosition >= 1)
             t = 1;
 
         for (int i = 0; i < cloudItems.Count; i++)

@@ -1,0 +1,7 @@
+[System.Serializable]
+public class LevelInfo
+{
+    public bool Unlocked;
+    public int Stars;
+    public string target;
+}

@@ -1,0 +1,7 @@
+public class NixItemsForManager
+{
+    public enum enumSelectorType
+    {
+        Levels
+    }
+}

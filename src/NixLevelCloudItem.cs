@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class NixLevelCloudItem : MonoBehaviour
+{
+    public float height;
+}

@@ -1,0 +1,3 @@
+public enum Side {
+	Top, Bottom, Right, Left, TopRight, TopLeft, BottomRight, BottomLeft
+}
