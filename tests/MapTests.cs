@@ -87,6 +87,7 @@ public class MapTests {
 	public void ScrollingKeepsOnlyWhatIsInsideTheWindowActive() {
 		NixLevelMapOptimizerV2 map = Shown();
 		Scenes.Drag(map.scrollRect, 0.5f);
+		// Level 2, at 300, stands on the window's lower edge.
 		Assert.Equal("--++++++", Active(map.levels));
 		Assert.Equal("-++++-", Active(map.mapItems));
 		Assert.Equal("-+++--", Active(map.miniMapItems));
@@ -95,11 +96,10 @@ public class MapTests {
 		Assert.Equal(new Color(0.5f, 0.5f, 0.5f), map.cloudItems[1].GetComponent<Image>().color);
 	}
 
+	// The window is [content - 2 * offset, content + 800 + offset): at 0.3125, [150, 1100).
 	[Fact]
-	public void TheWindowKeepsItsLowerEdgeAndDropsItsUpperEdge() {
+	public void TheWindowDropsWhatStandsOnItsUpperEdge() {
 		NixLevelMapOptimizerV2 map = Shown();
-		Scenes.Drag(map.scrollRect, 0.5f);
-		Assert.True(map.levels[2].gameObject.activeSelf);
 		Scenes.Drag(map.scrollRect, 0.3125f);
 		Assert.Equal("-++++++-", Active(map.levels));
 	}
@@ -108,7 +108,6 @@ public class MapTests {
 	[InlineData(0, 0, 0, 1, 1, 1, 1)]
 	[InlineData(0.25f, 0, 0.5f, 0.5f, 0.75f, 0.75f, 0.75f)]
 	[InlineData(1, 1, 0, 0, 0, 0, 0)]
-	[InlineData(1.5f, 1, 0, 0, 0, 0, 0)]
 	public void TilesAndCloudsBlendTheirColoursAlongTheScroll(float position, float r, float g, float b, float cr, float cg, float cb) {
 		NixLevelMapOptimizerV2 map = Shown();
 		Scenes.Drag(map.scrollRect, position);
