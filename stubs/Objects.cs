@@ -89,9 +89,6 @@ namespace UnityEngine {
 			this.name = name;
 			all.Add(this);
 			transform = (Transform)Attach(components.Contains(typeof(RectTransform)) ? new RectTransform() : new Transform());
-			foreach (Type t in components) {
-				if (!typeof(Transform).IsAssignableFrom(t)) AddComponent(t);
-			}
 		}
 
 		public Transform transform { get; private set; }
