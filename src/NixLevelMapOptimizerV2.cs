@@ -235,21 +235,21 @@ public class NixLevelMapOptimizerV2 : MonoBehaviour
         // Each list is sorted by ascending local y, bottom first. The visibility state machines
         // assume this order.
         packs = new List<NixLevelPackButton>(GetComponentsInChildren<NixLevelPackButton>());
-        packs.Sort((NixLevelPackButton a, NixLevelPackButton b) => { return (int)Mathf.Sign(a.transform.localPosition.y - b.transform.localPosition.y); });
+        packs.Sort((NixLevelPackButton a, NixLevelPackButton b) => { return a.transform.localPosition.y.CompareTo(b.transform.localPosition.y); });
 
         levels = new List<NixLevelButton>(GetComponentsInChildren<NixLevelButton>());
-        levels.Sort((NixLevelButton a, NixLevelButton b) => { return (int)Mathf.Sign(a.transform.localPosition.y - b.transform.localPosition.y); });
+        levels.Sort((NixLevelButton a, NixLevelButton b) => { return a.transform.localPosition.y.CompareTo(b.transform.localPosition.y); });
 
         mapItems = new List<NixLevelMapItem>(GetComponentsInChildren<NixLevelMapItem>());
-        mapItems.Sort((NixLevelMapItem a, NixLevelMapItem b) => { return (int)Mathf.Sign(a.transform.localPosition.y - b.transform.localPosition.y); });
+        mapItems.Sort((NixLevelMapItem a, NixLevelMapItem b) => { return a.transform.localPosition.y.CompareTo(b.transform.localPosition.y); });
 
         miniMapItems = new List<NixLevelMapMiniItem>(GetComponentsInChildren<NixLevelMapMiniItem>());
         // Mini items are children of tiles, so they are compared by parent y plus their own y.
         miniMapItems.Sort((NixLevelMapMiniItem a, NixLevelMapMiniItem b) =>
-        { return (int)Mathf.Sign(a.transform.parent.localPosition.y + a.transform.localPosition.y - (b.transform.parent.localPosition.y + b.transform.localPosition.y)); });
+        { return (a.transform.parent.localPosition.y + a.transform.localPosition.y).CompareTo(b.transform.parent.localPosition.y + b.transform.localPosition.y); });
 
         cloudItems = new List<NixLevelCloudItem>(cloudsRoot.GetComponentsInChildren<NixLevelCloudItem>());
-        cloudItems.Sort((NixLevelCloudItem a, NixLevelCloudItem b) => { return (int)Mathf.Sign(a.transform.localPosition.y - b.transform.localPosition.y); });
+        cloudItems.Sort((NixLevelCloudItem a, NixLevelCloudItem b) => { return a.transform.localPosition.y.CompareTo(b.transform.localPosition.y); });
 
     }
 
@@ -297,6 +297,7 @@ public class NixLevelMapOptimizerV2 : MonoBehaviour
         }
 
 
+        scrollRect.onValueChanged.RemoveListener(OnScroll);
         scrollRect.onValueChanged.AddListener(OnScroll);
 
         // Resets to the bottom and runs the scroll handlers once, so visibility and colours are

@@ -23,6 +23,9 @@ namespace UnityEngine.Events {
 		public void AddListener(Action<T0> call) {
 			listeners.Add(call);
 		}
+		public void RemoveListener(Action<T0> call) {
+			listeners.Remove(call);
+		}
 		public void Invoke(T0 arg0) {
 			foreach (Action<T0> call in listeners.ToArray()) call(arg0);
 		}
