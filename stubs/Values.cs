@@ -66,10 +66,6 @@ namespace UnityEngine {
 		public static int Abs(int value) {
 			return System.Math.Abs(value);
 		}
-		// Unity's Sign gives 1 for 0.
-		public static float Sign(float f) {
-			return f >= 0 ? 1 : -1;
-		}
 		public static float Clamp(float value, float min, float max) {
 			return value < min ? min : value > max ? max : value;
 		}
