@@ -122,7 +122,7 @@ public class NixLevelMapOptimizerV2 : MonoBehaviour
             GameObject obj;
             if (prefabBackgroundLast != null && (i == levelPacksAmount))
             {
-                obj = Instantiate(prefabBackgroundLast) as GameObject;
+                obj = Instantiate(prefabBackgroundLast);
                 obj.transform.SetParent(base.transform);
                 // Each new tile is moved to index 0, so tiles and everything made earlier stay
                 // behind buttons added later.
@@ -135,7 +135,7 @@ public class NixLevelMapOptimizerV2 : MonoBehaviour
             {
                 // For i = -1, i % Length is negative, so Abs maps it to 1 (or 0 when there is one
                 // prefab) instead of indexing out of range.
-                obj = Instantiate(prefabBackground[Mathf.Abs(i % prefabBackground.Length)]) as GameObject;
+                obj = Instantiate(prefabBackground[Mathf.Abs(i % prefabBackground.Length)]);
                 obj.transform.SetParent(base.transform);
                 obj.transform.SetSiblingIndex(0);
                 obj.name = "Map" + Common.int2String0000(i);
@@ -177,7 +177,7 @@ public class NixLevelMapOptimizerV2 : MonoBehaviour
                         // past that limit, so later tiles keep their level numbering.
                         if (maxItemsAmount > levelIdxCounter)
                         {
-                            GameObject tmpLevel = Instantiate(prefabLevelButton) as GameObject;
+                            GameObject tmpLevel = Instantiate(prefabLevelButton);
 
                             tmpLevel.transform.SetParent(base.transform);
                             tmpLevel.name = "Map" + Common.int2String00(i) + "LevelIdx" + Common.int2String0000(levelIdxCounter + levelIdxStart);
@@ -217,7 +217,7 @@ public class NixLevelMapOptimizerV2 : MonoBehaviour
         {
             GameObject cloud;
 
-            cloud = Instantiate(prefabCloud[Mathf.Abs(i % prefabCloud.Length)]) as GameObject;
+            cloud = Instantiate(prefabCloud[Mathf.Abs(i % prefabCloud.Length)]);
             cloud.transform.SetParent(cloudsRoot.transform);
             cloud.transform.SetSiblingIndex(0);
             cloud.name = "Cloud" + Common.int2String0000(i);
