@@ -123,7 +123,7 @@ public class NixLevelMapOptimizerV2 : MonoBehaviour
             if (prefabBackgroundLast != null && (i == levelPacksAmount))
             {
                 obj = Instantiate(prefabBackgroundLast);
-                obj.transform.SetParent(base.transform);
+                obj.transform.SetParent(transform);
                 // Each new tile is moved to index 0, so tiles and everything made earlier stay
                 // behind buttons added later.
                 obj.transform.SetSiblingIndex(0);
@@ -136,7 +136,7 @@ public class NixLevelMapOptimizerV2 : MonoBehaviour
                 // For i = -1, i % Length is negative, so Abs maps it to 1 (or 0 when there is one
                 // prefab) instead of indexing out of range.
                 obj = Instantiate(prefabBackground[Mathf.Abs(i % prefabBackground.Length)]);
-                obj.transform.SetParent(base.transform);
+                obj.transform.SetParent(transform);
                 obj.transform.SetSiblingIndex(0);
                 obj.name = "Map" + Common.int2String0000(i);
                 // Tiles are stacked by their own height. For example, tile 3 with height 800 sits
@@ -179,7 +179,7 @@ public class NixLevelMapOptimizerV2 : MonoBehaviour
                         {
                             GameObject tmpLevel = Instantiate(prefabLevelButton);
 
-                            tmpLevel.transform.SetParent(base.transform);
+                            tmpLevel.transform.SetParent(transform);
                             tmpLevel.name = "Map" + Common.int2String00(i) + "LevelIdx" + Common.int2String0000(levelIdxCounter + levelIdxStart);
                             tmpLevel.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
                             // The button x comes from the level point. Its y is the tile y plus
