@@ -353,7 +353,7 @@ public class NixLevelMapOptimizerV2 : MonoBehaviour
         OnScrollLevelPackButons(arg0);
         OnScrollLevelMaps(arg0);
         OnScrollLevelClouds(arg0);
-        OnScrollLevelMapItems(arg0);
+        OnScrollLevelMiniMapItems(arg0);
         OnScrollLevelBackColor();
         OnScrollLevelCloudColor();
     }
@@ -592,7 +592,7 @@ public class NixLevelMapOptimizerV2 : MonoBehaviour
         }
     }
 
-    private void OnScrollLevelMapItems(Vector2 arg0)
+    private void OnScrollLevelMiniMapItems(Vector2 arg0)
     {
         int state = 0;
         for (int i = 0; i < miniMapItems.Count; i++)
